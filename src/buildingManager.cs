@@ -1,0 +1,29 @@
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Photon.Pun;
+using Photon.Pun.Demo.Cockpit;
+using Photon.Realtime;
+
+public class buildingManager : MonoBehaviour
+{
+    public string prefabName;
+
+    void Start()
+    {
+        if(!PhotonNetwork.IsMasterClient)
+        { Destroy(this.gameObject); }
+        else
+        {
+            GameObject currentBuilding = PhotonNetwork.InstantiateSceneObject(prefabName, transform.position, transform.rotation);
+            Destroy(this.gameObject);
+        }
+    }
+
+    void Update()
+    {
+        
+    }
+}

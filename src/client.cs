@@ -1,0 +1,17 @@
+using Photon.Pun;
+using UnityEngine;
+
+public class client : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+       
+    }
+}

@@ -1,0 +1,26 @@
+using Photon.Pun;
+using Photon.Pun.UtilityScripts;
+using UnityEngine;
+
+[RequireComponent(typeof(reloadAudio))]
+public class collisionSound : MonoBehaviour
+{
+    public AudioClip soundFX;
+
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    private void OnCollisionEnter(Collision collision)
+    {
+        GetComponent<reloadAudio>().PlayReloadAudio(soundFX);
+    }
+
+}

@@ -1,0 +1,21 @@
+using Photon.Pun;
+using Photon.Realtime;
+using UnityEngine;
+
+public class disableIfNotMine : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        if (!GetComponentInParent<PhotonView>().IsMine)
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

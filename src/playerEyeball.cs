@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class playerEyeball : MonoBehaviour
+{
+    Vector3 foc;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        RaycastHit hit;
+        Physics.Raycast(transform.position, transform.forward, out hit);
+
+        foc = hit.point;
+
+        if(foc != Vector3.zero)
+        {
+        transform.LookAt(foc);
+
+        }
+    }
+}
