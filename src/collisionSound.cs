@@ -1,5 +1,4 @@
 using Photon.Pun;
-using Photon.Pun.UtilityScripts;
 using UnityEngine;
 
 [RequireComponent(typeof(reloadAudio))]

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Photon.Realtime;
-using Photon.Pun.UtilityScripts;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,0 +1,16 @@
+// Starts the game: the account server, the scenes and prefabs, the Menu; then one input command a line.
+using System;
+using System.IO;
+
+public static class Program
+{
+    public static void Main()
+    {
+        using (AccountServer accounts = new AccountServer(Path.Combine(AppContext.BaseDirectory, "accounts.txt")))
+        {
+            Host.Start(accounts.Url);
+            string line;
+            while ((line = Console.ReadLine()) != null) Commands.Run(line);
+        }
+    }
+}
