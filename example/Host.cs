@@ -45,5 +45,11 @@ public static class Host
         menuTabManager menu = root.AddComponent<menuTabManager>();
         menu.tabs = tabs;
         menu.currentTab = 2;
+        root.AddComponent<DataLoader>().serverUrl = accountsUrl;
+        accountLoginManager login = root.AddComponent<accountLoginManager>();
+        login.serverUrl = accountsUrl;
+        login.user = Child(tabs[4], "user").AddComponent<InputField>();
+        login.pass = Child(tabs[4], "pass").AddComponent<InputField>();
+        login.info = Child(tabs[4], "info").AddComponent<Text>();
     }
 }

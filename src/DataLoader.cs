@@ -4,10 +4,11 @@ using UnityEngine;
 public class DataLoader : MonoBehaviour
 {
     public string[] items;
+    public string serverUrl = "http://data.example/database/";
     // Use this for initialization
     IEnumerator Start()
     {
-        WWW itemsData = new WWW("http://data.example/database/accountData.php");
+        WWW itemsData = new WWW(serverUrl + "accountData.php");
         yield return itemsData;
         string itemsDataString = itemsData.text;
         print(itemsDataString);

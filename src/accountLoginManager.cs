@@ -9,6 +9,7 @@ public class accountLoginManager : MonoBehaviour
     public Text info;
 
     public string[] items;
+    public string serverUrl = "https://journey-accounts.example/";
 
     private void Start()
     {
@@ -17,7 +18,7 @@ public class accountLoginManager : MonoBehaviour
 
     IEnumerator StartLoad()
     {
-        WWW itemsData = new WWW("https://journey-accounts.example/accountData.php");
+        WWW itemsData = new WWW(serverUrl + "accountData.php");
         yield return itemsData;
 
         string itemsDataString = itemsData.text;
@@ -53,7 +54,7 @@ public class accountLoginManager : MonoBehaviour
 
         WWWForm form = new WWWForm();
         form.AddField("usernamePost", user.text);
-        WWW www = new WWW("https://journey-accounts.example/findUser.php", form);
+        WWW www = new WWW(serverUrl + "findUser.php", form);
         yield return www;
 
         Debug.Log(www.text);
@@ -67,7 +68,7 @@ public class accountLoginManager : MonoBehaviour
 
             WWWForm formm = new WWWForm();
             formm.AddField("usernamePost", user.text);
-            WWW wwww = new WWW("https://journey-accounts.example/findPass.php", formm);
+            WWW wwww = new WWW(serverUrl + "findPass.php", formm);
             yield return wwww;
 
             if (wwww.text == pass.text)

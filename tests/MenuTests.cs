@@ -10,9 +10,8 @@ public class MenuTests
     {
         Play.Start();
         GameObject[] tabs = Object.FindObjectOfType<menuTabManager>().tabs;
-        Play.Run("wait");
         Assert.Equal(new[] { false, false, true, false, false }, tabs.Select(t => t.activeSelf));
-        Play.Run("click ChangeTab 1", "wait");
+        Play.Run("click ChangeTab 1");
         Assert.Equal(new[] { false, true, false, false, false }, tabs.Select(t => t.activeSelf));
     }
 }
