@@ -1,5 +1,6 @@
 // The host's scenes and prefabs, built in code as the editor's scene and prefab files would hold
 // them. Art is blank: empty objects and silent clips with a name and a length.
+using System.Linq;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,6 +24,26 @@ public static class Host
             boom.playOnAwake = false;
             g.AddComponent<randomPitch>();
         });
+        PhotonNetwork.Prefabs["Room Listing"] = Engine.Prefab("Room Listing", g =>
+        {
+            g.AddComponent<serverListing>().textObjs = new[] { "name", "players", "max", "ping" }.Select(n => Child(g, n)).ToArray();
+            foreach (GameObject text in g.GetComponent<serverListing>().textObjs) text.AddComponent<Text>();
+        });
+        PhotonNetwork.Prefabs["Server"] = Engine.Prefab("Server", g => g.AddComponent<server>());
+        PhotonNetwork.Prefabs["Reconnect"] = Engine.Prefab("Reconnect", g => g.AddComponent<Text>().text = "Connection lost");
+        PhotonNetwork.Prefabs["Connected Client"] = Engine.Prefab("Connected Client", g =>
+        {
+            g.AddComponent<PhotonView>();
+            g.AddComponent<spawnPlayer>();
+            g.AddComponent<client>();
+            g.AddComponent<dontDestroyOnLoad>();
+        });
+        PhotonNetwork.Prefabs["Building"] = Engine.Prefab("Building", g =>
+        {
+            g.AddComponent<PhotonView>();
+            g.AddComponent<Collider>().size = new Vector3(4, 3, 4);
+        });
+        SceneManager.builders["DevWorld"] = DevWorld;
         SceneManager.LoadScene("Menu");
         Engine.Frame();
     }
@@ -51,5 +72,31 @@ public static class Host
         login.user = Child(tabs[4], "user").AddComponent<InputField>();
         login.pass = Child(tabs[4], "pass").AddComponent<InputField>();
         login.info = Child(tabs[4], "info").AddComponent<Text>();
+        networkMatchManager match = root.AddComponent<networkMatchManager>();
+        match.loadingTab = tabs[3];
+        match.listingPrefab = PhotonNetwork.Prefabs["Room Listing"];
+        match.listingPrefabParent = Child(tabs[0], "rooms");
+        match.client = PhotonNetwork.Prefabs["Connected Client"];
+        match.server = PhotonNetwork.Prefabs["Server"];
+        match.reconnectScreen = PhotonNetwork.Prefabs["Reconnect"];
+        match.hostingUi = new networkMatchManager.hostingMenuUi
+        {
+            nameOfServer = Child(tabs[1], "nameOfServer").AddComponent<InputField>(),
+            maxPlayers = Child(tabs[1], "maxPlayers").AddComponent<Slider>(),
+            map = Child(tabs[1], "map").AddComponent<Dropdown>(),
+            visible = Child(tabs[1], "visible").AddComponent<Toggle>(),
+        };
+        match.hostingUi.maxPlayers.value = 4;
+        match.hostingUi.visible.isOn = true;
+    }
+
+    /// <summary>The map: ground, two spawn points, the building spot and a master-only object.</summary>
+    static void DevWorld()
+    {
+        new GameObject("ground") { transform = { position = new Vector3(0, -0.5f, 0) } }.AddComponent<Collider>().size = new Vector3(60, 1, 60);
+        new GameObject("spawn A") { transform = { position = new Vector3(-5, 0, 0) } }.AddComponent<spawnPos>();
+        new GameObject("spawn B") { transform = { position = new Vector3(5, 0, 0) } }.AddComponent<spawnPos>();
+        new GameObject("building spot") { transform = { position = new Vector3(0, 1.5f, 20) } }.AddComponent<buildingManager>().prefabName = "Building";
+        new GameObject("host tools").AddComponent<disableIfNotMaster>();
     }
 }

@@ -9,6 +9,7 @@ public static class Program
         using (AccountServer accounts = new AccountServer(Path.Combine(AppContext.BaseDirectory, "accounts.txt")))
         {
             Host.Start(accounts.Url);
+            Photon.Realtime.PhotonServer.AddRoom("Open Field", 8, true, "DevWorld");
             string line;
             while ((line = Console.ReadLine()) != null) Commands.Run(line);
         }

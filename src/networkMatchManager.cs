@@ -124,6 +124,7 @@ public class networkMatchManager : MonoBehaviourPunCallbacks
             spawned.transform.SetParent(listingPrefabParent.transform);
             spawned.GetComponent<serverListing>().name = info.Name;
             spawned.GetComponent<serverListing>().players = info.PlayerCount.ToString();
+            spawned.GetComponent<serverListing>().max = info.MaxPlayers.ToString();
             spawned.GetComponent<serverListing>().ping = PhotonNetwork.GetPing().ToString();
         }
     }
@@ -142,7 +143,7 @@ public class networkMatchManager : MonoBehaviourPunCallbacks
        
     }
 
-    void OnDisconnectedFromMasterServer()
+    public override void OnDisconnected(DisconnectCause cause)
     {
         Instantiate(reconnectScreen);
     }

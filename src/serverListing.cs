@@ -2,8 +2,7 @@ using UnityEngine.UI;
 using UnityEngine;
 
 /// <summary>
-/// One row in the server list. Index 2 of textObjs is never written, so the max value is never
-/// shown.
+/// One row in the server list: the room's name, players, max players and ping.
 /// </summary>
 public class serverListing : MonoBehaviour
 {
@@ -17,6 +16,7 @@ public class serverListing : MonoBehaviour
     {
         textObjs[0].GetComponent<Text>().text = name;
         textObjs[1].GetComponent<Text>().text = players; 
+        textObjs[2].GetComponent<Text>().text = max;
         textObjs[3].GetComponent<Text>().text = ping;
     }
 

@@ -27,5 +27,16 @@ public static class Play
         return output.ToString().Substring(from);
     }
 
+    /// <summary>Starts and logs in; the menu then connects and joins the lobby.</summary>
+    public static void LogIn(params string[] rooms)
+    {
+        Start();
+        foreach (string room in rooms) Photon.Realtime.PhotonServer.AddRoom(room, 8, room != "Hidden", "DevWorld");
+        Run("wait 3", "set user alice", "set pass wonderland", "click Acceptbutton", "wait 8");
+    }
+
+    /// <summary>Logs in and hosts a room; DevWorld is then loaded.</summary>
+    public static void HostGame() { LogIn(); Run("set nameOfServer Base", "click Host", "wait 3"); }
+
     public static GameObject Find(string name) => Engine.SceneObjects.First(g => g.name == name);
 }
