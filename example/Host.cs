@@ -43,6 +43,7 @@ public static class Host
             g.AddComponent<PhotonView>();
             g.AddComponent<Collider>().size = new Vector3(4, 3, 4);
         });
+        PhotonNetwork.Prefabs["Player"] = Engine.Prefab("Player", Player);
         SceneManager.builders["DevWorld"] = DevWorld;
         SceneManager.LoadScene("Menu");
         Engine.Frame();
@@ -50,11 +51,52 @@ public static class Host
 
     public static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
-    public static GameObject Child(GameObject parent, string name)
+    public static GameObject Child(GameObject parent, string name, Vector3 localPosition = default)
     {
         GameObject g = new GameObject(name);
         g.transform.SetParent(parent.transform);
+        g.transform.localPosition = localPosition;
         return g;
+    }
+
+    static GameObject Box(string name, Vector3 position, Vector3 size)
+    {
+        GameObject g = new GameObject(name) { transform = { position = position } };
+        g.AddComponent<Collider>().size = size;
+        return g;
+    }
+
+    static AudioClip[] Steps(string surface) => new[] { Clip(surface + " step 1", 0.3f), Clip(surface + " step 2", 0.3f) };
+
+    /// <summary>The player: its position is at the feet, the camera in the neck, the model turns with the movement.</summary>
+    static void Player(GameObject g)
+    {
+        g.AddComponent<PhotonView>();
+        Animator animator = g.AddComponent<Animator>();
+        animator.clipEvents["moving"] = ("FootStep", 0.4f);
+        g.AddComponent<CharacterController>().center = Vector3.up;
+        playerMovement movement = g.AddComponent<playerMovement>();
+        movement.anim = animator;
+        movement.walkSpeed = 10;
+        movement.neckObj = Child(g, "neck", new Vector3(0, 1.6f, 0));
+        GameObject camera = Child(movement.neckObj, "camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<disableIfNotMine>();
+        Child(g, "model").AddComponent<faceVelocity>();
+        g.AddComponent<reloadAudio>();
+        footstepCycle steps = g.AddComponent<footstepCycle>();
+        steps.thong = Clip("thong", 1);
+        steps.footsteps = new footstepPack
+        {
+            concrete = Steps("concrete"), wood = Steps("wood"), grass = Steps("grass"), dirt = Steps("dirt"), metal = Steps("metal"), water = Steps("water"),
+            landSound = new[] { "concrete", "wood", "grass", "dirt", "metal", "water" }.Select(n => Clip("land " + n, 0.3f)).ToArray(),
+            MoveFX = moveFX,
+            jump = Clip("jump", 0.3f),
+        };
+        GameObject winter = Child(g, "winter gear");
+        winter.SetActive(false);
+        g.AddComponent<biomeDetector>().winterob = winter;
     }
 
     /// <summary>The Menu: a root holding the tabs 0 room list, 1 hosting form, 2 start, 3 connecting, 4 login.</summary>
@@ -93,10 +135,16 @@ public static class Host
     /// <summary>The map: ground, two spawn points, the building spot and a master-only object.</summary>
     static void DevWorld()
     {
-        new GameObject("ground") { transform = { position = new Vector3(0, -0.5f, 0) } }.AddComponent<Collider>().size = new Vector3(60, 1, 60);
+        Box("ground", new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60)).AddComponent<footstepMaterial>().material = surfaceMaterial.grass;
+        Box("wood", new Vector3(0, -0.45f, 6), new Vector3(20, 1, 4)).AddComponent<footstepMaterial>().material = surfaceMaterial.wood;
+        Box("ramp", new Vector3(-20, 2.5f, 0), new Vector3(6, 0.2f, 10)).transform.rotation = Quaternion.Euler(-30, 0, 0);
+        GameObject winter = Box("winter", new Vector3(0, 1, 16), new Vector3(30, 4, 4));
+        winter.GetComponent<Collider>().isTrigger = true;
+        winter.AddComponent<biomeTrigger>().currentBiome = biome.Winter;
+        Box("crate", new Vector3(10, 0.5f, -10), Vector3.one).AddComponent<collisionSound>().soundFX = Clip("thud", 0.5f);
         new GameObject("spawn A") { transform = { position = new Vector3(-5, 0, 0) } }.AddComponent<spawnPos>();
         new GameObject("spawn B") { transform = { position = new Vector3(5, 0, 0) } }.AddComponent<spawnPos>();
-        new GameObject("building spot") { transform = { position = new Vector3(0, 1.5f, 20) } }.AddComponent<buildingManager>().prefabName = "Building";
+        new GameObject("building spot") { transform = { position = new Vector3(20, 1.5f, -20) } }.AddComponent<buildingManager>().prefabName = "Building";
         new GameObject("host tools").AddComponent<disableIfNotMaster>();
     }
 }

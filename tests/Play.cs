@@ -38,5 +38,28 @@ public static class Play
     /// <summary>Logs in and hosts a room; DevWorld is then loaded.</summary>
     public static void HostGame() { LogIn(); Run("set nameOfServer Base", "click Host", "wait 3"); }
 
+    /// <summary>Hosts, spawns the player with Space and lets it land.</summary>
+    public static GameObject Spawn()
+    {
+        HostGame();
+        Run("press Space", "wait 60");
+        return UnityEngine.Object.FindObjectOfType<playerMovement>().gameObject;
+    }
+
+    static AudioSource[] Playing() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying).ToArray();
+
+    /// <summary>Runs the frames and returns the clip of each sound that starts meanwhile.</summary>
+    public static string[] Sounds(int frames)
+    {
+        AudioSource[] before = Playing();
+        System.Collections.Generic.HashSet<AudioSource> heard = new System.Collections.Generic.HashSet<AudioSource>();
+        for (int i = 0; i < frames; i++)
+        {
+            Run("wait");
+            heard.UnionWith(Playing().Except(before));
+        }
+        return heard.Select(a => a.clip.name).ToArray();
+    }
+
     public static GameObject Find(string name) => Engine.SceneObjects.First(g => g.name == name);
 }
