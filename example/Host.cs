@@ -10,6 +10,8 @@ public static class Host
 {
     /// <summary>The footstep pack's move effect: a puff with its own sound.</summary>
     public static GameObject moveFX;
+    static itemTemplate[] items;
+    static GameObject damageMarker;
 
     /// <summary>Registers the scenes and prefabs and loads the Menu; the game's data comes from the account server at accountsUrl.</summary>
     public static void Start(string accountsUrl)
@@ -23,6 +25,42 @@ public static class Host
             boom.clip = Clip("boom", 2);
             boom.playOnAwake = false;
             g.AddComponent<randomPitch>();
+            g.AddComponent<PhotonView>();
+            explodeManager blast = g.AddComponent<explodeManager>();
+            blast.damage = 50;
+            blast.range = 8;
+        });
+        PhotonNetwork.Prefabs["Bullet"] = Engine.Prefab("Bullet", g =>
+        {
+            g.AddComponent<PhotonView>();
+            g.AddComponent<Rigidbody>();
+            g.AddComponent<Collider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+            g.AddComponent<reloadAudio>();
+            weaponProjectile bullet = g.AddComponent<weaponProjectile>();
+            bullet.damage = 20;
+            bullet.startSpeed = 60;
+            bullet.onCollide = PhotonNetwork.Prefabs["Explosion"];
+            bullet.destroyObOnHit = true;
+            bullet.fireFX = Clip("shot", 0.5f);
+        });
+        items = new[]
+        {
+            Item(new weaponTemplate { hudName = "hands", weaponID = 0 }),
+            Item(new weaponTemplate { hudName = "gun", weaponID = 1, fireRate = 0.2f, clipSize = 10, recoilX = 2, recoilY = 2, projectile = PhotonNetwork.Prefabs["Bullet"] }),
+            Item(new weaponTemplate { hudName = "knife", weaponID = 2, melee = true, meleeDelay = 0.3f, fireRate = 0.5f, damage = 25 }),
+        };
+        PhotonNetwork.Prefabs["DroppedItem"] = Engine.Prefab("DroppedItem", g =>
+        {
+            g.AddComponent<PhotonView>();
+            g.AddComponent<Collider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+            droppedItem item = g.AddComponent<droppedItem>();
+            item.temps = items;
+            item.models = Models(g);
+        });
+        damageMarker = Engine.Prefab("Damage Marker", g =>
+        {
+            Child(g, "number").AddComponent<TMPro.TextMeshPro>();
+            g.AddComponent<WaitTillDestory>().seconds = 1;
         });
         PhotonNetwork.Prefabs["Room Listing"] = Engine.Prefab("Room Listing", g =>
         {
@@ -66,6 +104,12 @@ public static class Host
         return g;
     }
 
+    static itemTemplate Item(weaponTemplate weapon) => weapon.itemTemp = new itemTemplate { hudName = weapon.hudName, itemID = weapon.weaponID, equipable = weapon };
+
+    /// <summary>One model for each weapon slot: empty hands, the gun, the knife.</summary>
+    static GameObject[] Models(GameObject parent, Vector3 localPosition = default) =>
+        new[] { "hands", "gun", "knife" }.Select(n => Child(parent, n, localPosition)).ToArray();
+
     static AudioClip[] Steps(string surface) => new[] { Clip(surface + " step 1", 0.3f), Clip(surface + " step 2", 0.3f) };
 
     /// <summary>The player: its position is at the feet, the camera in the neck, the model turns with the movement.</summary>
@@ -74,6 +118,7 @@ public static class Host
         g.AddComponent<PhotonView>();
         Animator animator = g.AddComponent<Animator>();
         animator.clipEvents["moving"] = ("FootStep", 0.4f);
+        animator.clipEvents["reload"] = ("Reload", 1);
         g.AddComponent<CharacterController>().center = Vector3.up;
         playerMovement movement = g.AddComponent<playerMovement>();
         movement.anim = animator;
@@ -83,6 +128,21 @@ public static class Host
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<disableIfNotMine>();
+        g.AddComponent<smoothMouseLook>().axes = smoothMouseLook.RotationAxes.MouseX;
+        smoothMouseLook tilt = movement.neckObj.AddComponent<smoothMouseLook>();
+        tilt.axes = smoothMouseLook.RotationAxes.MouseY;
+        tilt.isChild = true;
+        playerWeapon weapon = g.AddComponent<playerWeapon>();
+        weapon.temps = items;
+        weapon.neck = movement.neckObj;
+        weapon.models = Models(movement.neckObj, new Vector3(0.3f, -0.2f, 0.5f));
+        weapon.leftModels = Models(movement.neckObj, new Vector3(-0.3f, -0.2f, 0.5f));
+        Child(weapon.models[1], "muzzle", new Vector3(0, 0, 0.5f)).AddComponent<firePoint>();
+        weapon.currentWeapon = 1;
+        weapon.currentAmmo = 10;
+        entityHealth health = g.AddComponent<entityHealth>();
+        health.currentHealth = 100;
+        health.damageMarker = damageMarker;
         Child(g, "model").AddComponent<faceVelocity>();
         g.AddComponent<reloadAudio>();
         footstepCycle steps = g.AddComponent<footstepCycle>();
@@ -141,6 +201,10 @@ public static class Host
         GameObject winter = Box("winter", new Vector3(0, 1, 16), new Vector3(30, 4, 4));
         winter.GetComponent<Collider>().isTrigger = true;
         winter.AddComponent<biomeTrigger>().currentBiome = biome.Winter;
+        GameObject target = Box("target", new Vector3(0, 1, 20), new Vector3(30, 3, 1));
+        target.AddComponent<PhotonView>();
+        target.AddComponent<entityHealth>().currentHealth = 1000;
+        target.GetComponent<entityHealth>().damageMarker = damageMarker;
         Box("crate", new Vector3(10, 0.5f, -10), Vector3.one).AddComponent<collisionSound>().soundFX = Clip("thud", 0.5f);
         new GameObject("spawn A") { transform = { position = new Vector3(-5, 0, 0) } }.AddComponent<spawnPos>();
         new GameObject("spawn B") { transform = { position = new Vector3(5, 0, 0) } }.AddComponent<spawnPos>();

@@ -32,6 +32,7 @@ public class playerWeapon : MonoBehaviour
     void Update()
     {
         if(!GetComponent<PhotonView>().IsMine) { return; }
+        lastaim = Input.GetKey(KeyCode.Mouse1);
         if (Input.GetKeyDown(KeyCode.G))
         {
             DropWeapon();
@@ -114,8 +115,10 @@ public class playerWeapon : MonoBehaviour
         RaycastHit[] rayAll = Physics.RaycastAll(Camera.main.transform.position, Camera.main.transform.forward, 3);
         foreach (RaycastHit ray in rayAll)
         {
-                                                                   
-
+            if (ray.collider.gameObject.GetComponent<entityHealth>() != null)
+            {
+                ray.collider.gameObject.GetComponent<PhotonView>().RPC("TakeDamage", RpcTarget.AllBufferedViaServer, temps[currentWeapon].equipable.damage, ray.point);
+            }
         }
 
     }
