@@ -1,8 +1,10 @@
 // The host's scenes and prefabs, built in code as the editor's scene and prefab files would hold
 // them. Art is blank: empty objects and silent clips with a name and a length.
 using System.Linq;
+using Cinemachine;
 using Photon.Pun;
 using UnityEngine;
+using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -110,6 +112,13 @@ public static class Host
     static GameObject[] Models(GameObject parent, Vector3 localPosition = default) =>
         new[] { "hands", "gun", "knife" }.Select(n => Child(parent, n, localPosition)).ToArray();
 
+    /// <summary>A clothing item whose prefab holds one part for each anchor it hangs at.</summary>
+    static clothingTemplate Clothing(int id, clothingSlot slot, string name, params ClothingAnchor[] anchors) => new clothingTemplate
+    {
+        clothingID = id, slot = slot, itemName = name,
+        prefab = Engine.Prefab(name, g => { foreach (ClothingAnchor a in anchors) Child(g, name + " " + a).AddComponent<clothingPart>().anchor = a; }),
+    };
+
     static AudioClip[] Steps(string surface) => new[] { Clip(surface + " step 1", 0.3f), Clip(surface + " step 2", 0.3f) };
 
     /// <summary>The player: its position is at the feet, the camera in the neck, the model turns with the movement.</summary>
@@ -143,7 +152,28 @@ public static class Host
         entityHealth health = g.AddComponent<entityHealth>();
         health.currentHealth = 100;
         health.damageMarker = damageMarker;
-        Child(g, "model").AddComponent<faceVelocity>();
+        camera.AddComponent<CinemachineBrain>();
+        fovZoom zoom = g.AddComponent<fovZoom>();
+        zoom.cam = Child(movement.neckObj, "virtual camera").AddComponent<CinemachineVirtualCamera>();
+        zoom.min = 40;
+        zoom.max = 60;
+        g.AddComponent<playerFocus>();
+        Child(movement.neckObj, "left eye", new Vector3(-0.05f, 0, 0.1f)).AddComponent<playerEyeball>();
+        Child(movement.neckObj, "right eye", new Vector3(0.05f, 0, 0.1f)).AddComponent<playerEyeball>();
+        GameObject model = Child(g, "model");
+        model.AddComponent<faceVelocity>();
+        model.AddComponent<syncRotation>().obj = model;
+        foreach (var (anchor, height, side) in new[] { (ClothingAnchor.h, 1.7f, 0f), (ClothingAnchor.b, 1.2f, 0), (ClothingAnchor.lLeg, 0.7f, -0.2f), (ClothingAnchor.rLeg, 0.7f, 0.2f), (ClothingAnchor.llLeg, 0.2f, -0.2f), (ClothingAnchor.rrLeg, 0.2f, 0.2f) })
+            Child(model, anchor.ToString(), new Vector3(side, height, 0)).AddComponent<clothingAnchr>().anchor = anchor;
+        clothingTemplate[] clothes =
+        {
+            Clothing(0, clothingSlot.head, "hat", ClothingAnchor.h),
+            Clothing(1, clothingSlot.body, "shirt", ClothingAnchor.b),
+            Clothing(2, clothingSlot.pants, "pants", ClothingAnchor.lLeg, ClothingAnchor.rLeg),
+            Clothing(3, clothingSlot.boots, "boots", ClothingAnchor.llLeg, ClothingAnchor.rrLeg),
+        };
+        g.AddComponent<clothingDictionary>().dictionary = clothes;
+        g.AddComponent<clothingManager>().currentSelection = new clothingManager.clothingSelection { head = clothes[0], body = clothes[1], pants = clothes[2], feet = clothes[3] };
         g.AddComponent<reloadAudio>();
         footstepCycle steps = g.AddComponent<footstepCycle>();
         steps.thong = Clip("thong", 1);
@@ -201,6 +231,7 @@ public static class Host
         GameObject winter = Box("winter", new Vector3(0, 1, 16), new Vector3(30, 4, 4));
         winter.GetComponent<Collider>().isTrigger = true;
         winter.AddComponent<biomeTrigger>().currentBiome = biome.Winter;
+        new GameObject("post processing").AddComponent<PostProcessVolume>().profile = new PostProcessProfile { settings = { new DepthOfField() } };
         GameObject target = Box("target", new Vector3(0, 1, 20), new Vector3(30, 3, 1));
         target.AddComponent<PhotonView>();
         target.AddComponent<entityHealth>().currentHealth = 1000;
