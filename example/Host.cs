@@ -222,7 +222,7 @@ public static class Host
         match.hostingUi.visible.isOn = true;
     }
 
-    /// <summary>The map: ground, two spawn points, the building spot and a master-only object.</summary>
+    /// <summary>The map: grass with a wood patch, a ramp, a winter trigger, a target, a crate, two spawn points, the building spot and a master-only object.</summary>
     static void DevWorld()
     {
         Box("ground", new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60)).AddComponent<footstepMaterial>().material = surfaceMaterial.grass;

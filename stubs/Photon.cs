@@ -17,7 +17,7 @@ namespace ExitGames.Client.Photon
 namespace Photon.Realtime
 {
     public enum ClientState { PeerCreated, ConnectingToMasterServer, ConnectedToMasterServer, JoiningLobby, JoinedLobby, Joining, Joined, Disconnected }
-    public enum DisconnectCause { None, DisconnectByClientLogic }
+    public enum DisconnectCause { DisconnectByClientLogic }
 
     public class TypedLobby { }
 
@@ -65,7 +65,7 @@ namespace Photon.Pun
     [AttributeUsage(AttributeTargets.Method)]
     public class PunRPC : Attribute { }
 
-    public enum RpcTarget { All, AllBuffered, AllBufferedViaServer }
+    public enum RpcTarget { AllBuffered, AllBufferedViaServer }
 
     public struct PhotonMessageInfo { }
 

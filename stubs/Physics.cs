@@ -135,7 +135,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
@@ -181,7 +181,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => values[name] = value;
         public void SetTrigger(string name) => triggers.Add(name);
         public bool GetBool(string name) => values.TryGetValue(name, out object v) && v is true;
-        public int GetInteger(string name) => values.TryGetValue(name, out object v) ? (int)v : 0;
 
         /// <summary>A set trigger, or a bool while true, plays its clip: the event is sent once per clip length.</summary>
         internal void Step()

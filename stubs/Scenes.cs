@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded => name != null;
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {

@@ -27,8 +27,6 @@ namespace UnityEngine
             return await response.Content.ReadAsStringAsync();
         }
 
-        public bool isDone => answer.IsCompleted;
-        public string error => answer.IsFaulted ? answer.Exception.InnerException.Message : null;
         /// <summary>The answer's body; empty when the request failed.</summary>
         public string text => Wait() && answer.IsCompletedSuccessfully ? answer.Result : "";
 
