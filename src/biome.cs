@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Kinds of map biome; Winter is the only one.
+/// Kinds of map biome; winter is the only one.
 /// </summary>
 public enum biome
 {
