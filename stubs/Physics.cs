@@ -96,14 +96,9 @@ namespace UnityEngine
                     if (overlap == touching.Contains((trigger, other))) continue;
                     string message = overlap ? "OnTriggerEnter" : "OnTriggerExit";
                     if (overlap) touching.Add((trigger, other)); else touching.Remove((trigger, other));
-                    Tell(trigger.gameObject, message, other);
-                    Tell(other.gameObject, message, trigger);
+                    trigger.gameObject.SendMessage(message, other);
+                    other.gameObject.SendMessage(message, trigger);
                 }
-        }
-
-        internal static void Tell(GameObject g, string message, object argument)
-        {
-            foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>()) Engine.Send(b, message, argument);
         }
 
         internal static void Reset() => touching.Clear();
@@ -164,8 +159,8 @@ namespace UnityEngine
             transform.position = hit.point;
             velocity = Vector3.zero;
             resting = true;
-            Physics.Tell(gameObject, "OnCollisionEnter", new Collision { collider = hit.collider });
-            Physics.Tell(hit.collider.gameObject, "OnCollisionEnter", new Collision { collider = GetComponent<Collider>() });
+            gameObject.SendMessage("OnCollisionEnter", new Collision { collider = hit.collider });
+            hit.collider.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = GetComponent<Collider>() });
         }
     }
 
