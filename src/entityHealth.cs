@@ -16,6 +16,7 @@ public class entityHealth : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (!GetComponent<PhotonView>().IsMine) { return; }
         if(currentHealth <= 0)
         {
             if(GetComponent<playerMovement>() != null)

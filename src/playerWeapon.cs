@@ -22,6 +22,7 @@ public class playerWeapon : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        if (!GetComponent<PhotonView>().IsMine) { return; }
         // The call is buffered, so players who join later still see the right weapon model.
         GetComponent<PhotonView>().RPC("RefreshModels", RpcTarget.AllBuffered, currentWeapon);
 

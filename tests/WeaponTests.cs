@@ -91,6 +91,12 @@ public class WeaponTests
         Assert.Equal(1, Object.FindObjectOfType<droppedItem>().currentId);
         Play.Run("press Space", "wait");
         Assert.Single(Object.FindObjectsOfType<playerMovement>());
+
+        GameObject remote = Object.Instantiate(PhotonNetwork.Prefabs["Player"]);
+        remote.GetComponent<PhotonView>().OwnerActorNr = 2;
+        remote.GetComponent<entityHealth>().currentHealth = 0;
+        Assert.DoesNotContain("Exception", Play.Run("wait 2"));
+        Assert.True(remote);
     }
 
     [Fact]
