@@ -50,6 +50,9 @@ public class droppedItem : MonoBehaviour
 
                             }
                         }
+                        // Only the owner can remove the item, so it is emptied for everyone first and
+                        // cannot be picked up again.
+                        GetComponent<PhotonView>().RPC("UpdateItem", RpcTarget.AllBufferedViaServer, 0);
                         PhotonNetwork.Destroy(gameObject);
                     }
                 }

@@ -240,7 +240,12 @@ namespace Photon.Pun
             return g;
         }
 
-        public static void Destroy(GameObject targetGo) => UnityEngine.Object.Destroy(targetGo);
+        /// <summary>Refused, as in PUN, unless this client controls the object.</summary>
+        public static void Destroy(GameObject targetGo)
+        {
+            if (targetGo.GetComponent<PhotonView>().IsMine) UnityEngine.Object.Destroy(targetGo);
+            else Debug.LogError("PhotonNetwork.Destroy refused: this client does not control " + targetGo.name);
+        }
 
         internal static void Reset()
         {

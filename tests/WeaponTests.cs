@@ -112,5 +112,11 @@ public class WeaponTests
         Play.Run("mouse 0 -5", "wait 30", "press E", "wait");
         Assert.False(item);
         Assert.Equal(1, weapon.currentWeapon);
+
+        Play.Run("press G", "wait 2");
+        item = Object.FindObjectOfType<droppedItem>();
+        item.GetComponent<PhotonView>().OwnerActorNr = 2;
+        Play.Run("press E", "wait");
+        Assert.Equal((1, 0), (weapon.currentWeapon, item.currentId));
     }
 }
