@@ -78,6 +78,8 @@ public class networkMatchManager : MonoBehaviourPunCallbacks
         RoomOptions opt = new RoomOptions();
         opt.MaxPlayers = (byte)hostingUi.maxPlayers.value;
         opt.IsVisible = hostingUi.visible.isOn;
+        // The map goes with the request, so the room has it when OnJoinedRoom reads it.
+        opt.CustomRoomProperties = new ExitGames.Client.Photon.Hashtable() { { "mapSelected", "DevWorld" } };
  
         PhotonNetwork.CreateRoom(hostingUi.nameOfServer.text, opt, PhotonNetwork.CurrentLobby);
         Debug.Log("Created Room");
@@ -120,6 +122,12 @@ public class networkMatchManager : MonoBehaviourPunCallbacks
         foreach(RoomInfo info in roomList)
         {
             Debug.Log(info);
+            // An update replaces the room's old row, and a room that is no longer listed loses it.
+            foreach (serverListing old in listingPrefabParent.GetComponentsInChildren<serverListing>())
+            {
+                if (old.name == info.Name) { Destroy(old.gameObject); }
+            }
+            if (info.RemovedFromList) { continue; }
             GameObject spawned = Instantiate(listingPrefab, listingPrefabParent.transform.position, listingPrefabParent.transform.rotation);
             spawned.transform.SetParent(listingPrefabParent.transform);
             spawned.GetComponent<serverListing>().name = info.Name;

@@ -25,6 +25,7 @@ namespace Photon.Realtime
     {
         public byte MaxPlayers;
         public bool IsVisible = true;
+        public Hashtable CustomRoomProperties;
     }
 
     public class RoomInfo
@@ -33,6 +34,8 @@ namespace Photon.Realtime
         public int PlayerCount { get; internal set; }
         public byte MaxPlayers { get; internal set; }
         public bool IsVisible { get; internal set; }
+        /// <summary>Set in a lobby's list for a room that is no longer listed; here, one that is full.</summary>
+        public bool RemovedFromList => MaxPlayers != 0 && PlayerCount >= MaxPlayers;
         public Hashtable CustomProperties { get; } = new Hashtable();
     }
 
@@ -182,6 +185,7 @@ namespace Photon.Pun
         {
             if (PhotonServer.rooms.Any(r => r.Name == roomName)) return false;
             Room room = new Room { Name = roomName, MaxPlayers = roomOptions.MaxPlayers, IsVisible = roomOptions.IsVisible, PlayerCount = 1 };
+            if (roomOptions.CustomRoomProperties != null) room.SetCustomProperties(roomOptions.CustomRoomProperties);
             NetworkClientState = ClientState.Joining;
             Answer(() =>
             {

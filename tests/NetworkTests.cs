@@ -42,8 +42,9 @@ public class NetworkTests
     {
         Play.LogIn("Open Field", "Hidden");
         Assert.Equal(new[] { "Open Field 1 8 0" }, Rows());
+        PhotonServer.AddRoom("Full", 1, true, "DevWorld");
         Play.Run("click Refresh", "wait 2");
-        Assert.Equal(new[] { "Open Field 1 8 0", "Open Field 1 8 0" }, Rows());
+        Assert.Equal(new[] { "Open Field 1 8 0" }, Rows());
     }
 
     [Fact]
