@@ -153,11 +153,11 @@ public static class Host
         health.currentHealth = 100;
         health.damageMarker = damageMarker;
         camera.AddComponent<CinemachineBrain>();
-        fovZoom zoom = g.AddComponent<fovZoom>();
+        fovZoom zoom = camera.AddComponent<fovZoom>();
         zoom.cam = Child(movement.neckObj, "virtual camera").AddComponent<CinemachineVirtualCamera>();
         zoom.min = 40;
         zoom.max = 60;
-        g.AddComponent<playerFocus>();
+        camera.AddComponent<playerFocus>();
         Child(movement.neckObj, "left eye", new Vector3(-0.05f, 0, 0.1f)).AddComponent<playerEyeball>();
         Child(movement.neckObj, "right eye", new Vector3(0.05f, 0, 0.1f)).AddComponent<playerEyeball>();
         GameObject model = Child(g, "model");

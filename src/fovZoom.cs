@@ -36,12 +36,12 @@ public class fovZoom : MonoBehaviour
 
         if (cam.m_Lens.FieldOfView < target)
         {
-            FindObjectOfType<CinemachineBrain>().ActiveVirtualCamera.VirtualCameraGameObject.GetComponent<CinemachineVirtualCamera>().m_Lens.FieldOfView += Time.deltaTime * 250;
+            FindObjectOfType<CinemachineBrain>().ActiveVirtualCamera.VirtualCameraGameObject.GetComponent<CinemachineVirtualCamera>().m_Lens.FieldOfView += Mathf.Min(Time.deltaTime * 250, target - cam.m_Lens.FieldOfView);
         }
 
         if (cam.m_Lens.FieldOfView > target)
         {
-            FindObjectOfType<CinemachineBrain>().ActiveVirtualCamera.VirtualCameraGameObject.GetComponent<CinemachineVirtualCamera>().m_Lens.FieldOfView -= Time.deltaTime * 250;
+            FindObjectOfType<CinemachineBrain>().ActiveVirtualCamera.VirtualCameraGameObject.GetComponent<CinemachineVirtualCamera>().m_Lens.FieldOfView -= Mathf.Min(Time.deltaTime * 250, cam.m_Lens.FieldOfView - target);
         }
     }
 }

@@ -25,11 +25,13 @@ public class LookTests
     public void AimingNarrowsTheActiveCamerasViewAndReleasingWidensIt()
     {
         GameObject player = Play.Spawn();
-        CinemachineVirtualCamera view = player.GetComponent<fovZoom>().cam;
+        CinemachineVirtualCamera view = player.GetComponentInChildren<fovZoom>().cam;
         Play.Run("hold Mouse1", "wait 30");
-        Assert.InRange(view.m_Lens.FieldOfView, 35, 45);
+        Assert.Equal(40, view.m_Lens.FieldOfView);
+        Play.Run("wait");
+        Assert.Equal(40, view.m_Lens.FieldOfView);
         Play.Run("release Mouse1", "wait 30");
-        Assert.InRange(view.m_Lens.FieldOfView, 56, 64);
+        Assert.Equal(60, view.m_Lens.FieldOfView);
     }
 
     [Fact]
@@ -41,7 +43,7 @@ public class LookTests
         Play.Run("mouse 0 -3", "wait 30");
         Assert.Equal(1.6f / System.MathF.Sin(System.MathF.PI / 4), depth.focusDistance.value, 2);
         Transform eye = player.GetComponentInChildren<playerEyeball>().transform;
-        Assert.InRange(Vector3.Angle(eye.forward, player.GetComponent<playerFocus>().obj - eye.position), 0, 2);
+        Assert.InRange(Vector3.Angle(eye.forward, player.GetComponentInChildren<playerFocus>().obj - eye.position), 0, 2);
     }
 
     [Fact]
