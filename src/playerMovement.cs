@@ -37,8 +37,14 @@ public class playerMovement : MonoBehaviour, IPunObservable
 
     CharacterController controller;
     private bool lastAirTest;
+    private Quaternion receivedNeck;
+    private bool hasReceivedNeck;
     void Update()
     {
+        if (hasReceivedNeck)
+        {
+            neckObj.transform.rotation = Quaternion.Slerp(neckObj.transform.rotation, receivedNeck, Time.deltaTime * 10);
+        }
         // Every client runs this script on every player copy; only the owner reads input and
         // moves, while other copies follow the network.
         if (!GetComponent<PhotonView>().IsMine){ return; }
@@ -127,9 +133,10 @@ public class playerMovement : MonoBehaviour, IPunObservable
         }
         else
         {
-            // Remote copies ease toward the received rotation at a rate of deltaTime times 10
-            // instead of jumping to it, which hides gaps between network updates.
-            neckObj.transform.rotation = Quaternion.Slerp(neckObj.transform.rotation, (Quaternion)stream.ReceiveNext(), Time.deltaTime * 10);
+            // Remote copies ease toward the received rotation each frame at a rate of deltaTime
+            // times 10 instead of jumping to it, which hides gaps between network updates.
+            receivedNeck = (Quaternion)stream.ReceiveNext();
+            hasReceivedNeck = true;
                 } 
     }
 

@@ -2,12 +2,23 @@ using Photon.Pun;
 using UnityEngine;
 
 /// <summary>
-/// Shares one object's rotation over Photon. The owner sends it, and other copies ease toward it at
-/// deltaTime times 10.
+/// Shares one object's rotation over Photon. The owner sends it, and other copies ease toward the
+/// last one received at deltaTime times 10 each frame.
 /// </summary>
 public class syncRotation : MonoBehaviour,IPunObservable
 {
     public GameObject obj;
+    private Quaternion received;
+    private bool hasReceived;
+
+    void Update()
+    {
+        if (hasReceived)
+        {
+            obj.transform.rotation = Quaternion.Slerp(obj.transform.rotation, received, Time.deltaTime * 10);
+        }
+    }
+
     void IPunObservable.OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.IsWriting)
@@ -17,7 +28,8 @@ public class syncRotation : MonoBehaviour,IPunObservable
         }
         else
         {
-                obj.transform.rotation = Quaternion.Slerp(obj.transform.rotation, (Quaternion)stream.ReceiveNext(), Time.deltaTime * 10);
+                received = (Quaternion)stream.ReceiveNext();
+                hasReceived = true;
         } 
     }
 

@@ -71,7 +71,11 @@ public class LookTests
         owner.GetComponent<PhotonView>().Serialize(written);
         remote.GetComponent<PhotonView>().Serialize(new PhotonStream(false, written.ToArray()));
         float Gap(System.Func<GameObject, Transform> part) => Vector3.Angle(part(remote).forward, part(owner).forward);
+        Play.Run("wait");
         Assert.Equal(30 * 5 / 6f, Gap(g => g.GetComponent<playerMovement>().neckObj.transform), 0);
         Assert.Equal(90 * 5 / 6f, Gap(g => g.GetComponentInChildren<syncRotation>().transform), 0);
+        Play.Run("wait 30");
+        Assert.InRange(Gap(g => g.GetComponent<playerMovement>().neckObj.transform), 0, 1);
+        Assert.InRange(Gap(g => g.GetComponentInChildren<syncRotation>().transform), 0, 1);
     }
 }
