@@ -52,11 +52,11 @@ public class playerMovement : MonoBehaviour, IPunObservable
         {
             Debug.Log("BONG");
             // Sideways input is divided by 1.25, so strafing is slower than walking forward; the
-            // vector is then normalised, so diagonals are not faster.
+            // vector is then capped at length 1, so diagonals are not faster.
             moveDirection.x = Input.GetAxis("Horizontal") / 1.25f;
             moveDirection.y = 0;
             moveDirection.z = Input.GetAxis("Vertical");
-            velocity = moveDirection.normalized;
+            velocity = Vector3.ClampMagnitude(moveDirection, 1);
             // Sprinting is refused while the right mouse button is held, so the player cannot
             // sprint and aim at once.
             if (Input.GetKey(KeyCode.LeftShift) && !Input.GetKey(KeyCode.Mouse1)) 

@@ -82,6 +82,9 @@ public class playerWeapon : MonoBehaviour
     {
         GetComponent<Animator>().SetTrigger("fire");
         Transform temp = new GameObject().transform;
+        // Destroy waits for the end of the frame, so the empty object still gives the shot its
+        // start below and is not left behind.
+        Destroy(temp.gameObject);
         // Recoil moves both look angles by a random amount; the smoothing in smoothMouseLook
         // spreads the kick over several frames.
         neck.GetComponent<smoothMouseLook>().rotationY += Random.Range(-temps[currentWeapon].equipable.recoilY, temps[currentWeapon].equipable.recoilY);

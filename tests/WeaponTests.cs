@@ -22,6 +22,7 @@ public class WeaponTests
         Assert.NotEqual(0, weapon.neck.GetComponent<smoothMouseLook>().rotationY);
         Play.Run("hold Mouse0", "wait 59");
         Assert.Equal(5, weapon.currentAmmo);
+        Assert.DoesNotContain(Engine.SceneObjects, g => g.name == "New Game Object" && !g.GetComponent<WaitTillDestory>());
     }
 
     [Fact]
