@@ -66,12 +66,12 @@ public class accountLoginManager : MonoBehaviour
         {
             Debug.Log("FOUND!");
 
-            WWWForm formm = new WWWForm();
-            formm.AddField("usernamePost", user.text);
-            WWW wwww = new WWW(serverUrl + "findPass.php", formm);
-            yield return wwww;
+            WWWForm passForm = new WWWForm();
+            passForm.AddField("usernamePost", user.text);
+            WWW passWww = new WWW(serverUrl + "findPass.php", passForm);
+            yield return passWww;
 
-            if (wwww.text == pass.text)
+            if (passWww.text == pass.text)
             {
                 Debug.Log("correctPassword!");
                 FindObjectOfType<menuTabManager>().ChangeTab(3);

@@ -30,9 +30,9 @@ public class faceVelocity : MonoBehaviour
         {
             return;
         }
-        Quaternion tile;
-        tile = new Quaternion();
-        tile.eulerAngles = transform.rotation.eulerAngles;
+        Quaternion previousRotation;
+        previousRotation = new Quaternion();
+        previousRotation.eulerAngles = transform.rotation.eulerAngles;
         
         if (GetComponentInParent<CharacterController>() != null)
         {
@@ -49,6 +49,6 @@ public class faceVelocity : MonoBehaviour
         }
        
 
-          transform.rotation = Quaternion.Slerp(tile, transform.rotation, Time.deltaTime * 5);
+          transform.rotation = Quaternion.Slerp(previousRotation, transform.rotation, Time.deltaTime * 5);
     }
 }

@@ -141,9 +141,9 @@ public class footstepCycle : MonoBehaviour
         }
     }
 
-    void SpawnObj(GameObject gam)
+    void SpawnObj(GameObject prefab)
     {
-        var obj = Instantiate(gam, transform.position + -transform.up * 0.9f, transform.rotation);
+        var obj = Instantiate(prefab, transform.position + -transform.up * 0.9f, transform.rotation);
         obj.transform.forward = Vector3.down;
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class playerEyeball : MonoBehaviour
 {
-    Vector3 foc;
+    Vector3 focus;
     // Start is called before the first frame update
     void Start()
     {
@@ -16,11 +16,11 @@ public class playerEyeball : MonoBehaviour
         RaycastHit hit;
         Physics.Raycast(transform.position, transform.forward, out hit);
 
-        foc = hit.point;
+        focus = hit.point;
 
-        if(foc != Vector3.zero)
+        if(focus != Vector3.zero)
         {
-        transform.LookAt(foc);
+        transform.LookAt(focus);
 
         }
     }

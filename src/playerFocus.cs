@@ -2,20 +2,20 @@ using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 public class playerFocus : MonoBehaviour
 {
-    RaycastHit hitt;
+    RaycastHit hit;
     public Vector3 obj;
     // Update is called once per frame
     void Update()
     {
-        DepthOfField dph;
+        DepthOfField depthOfField;
 
-        FindObjectOfType<PostProcessVolume>().GetComponent<PostProcessVolume>().profile.TryGetSettings<DepthOfField>(out dph);
-        if (Physics.Raycast(GameObject.FindGameObjectWithTag("MainCamera").transform.position, GameObject.FindGameObjectWithTag("MainCamera").transform.forward, out hitt))
+        FindObjectOfType<PostProcessVolume>().GetComponent<PostProcessVolume>().profile.TryGetSettings<DepthOfField>(out depthOfField);
+        if (Physics.Raycast(GameObject.FindGameObjectWithTag("MainCamera").transform.position, GameObject.FindGameObjectWithTag("MainCamera").transform.forward, out hit))
         {
-            obj = hitt.point;
-            dph.focusDistance.value = hitt.distance;
+            obj = hit.point;
+            depthOfField.focusDistance.value = hit.distance;
             FindObjectOfType<PostProcessVolume>().GetComponent<PostProcessVolume>().profile.RemoveSettings<DepthOfField>();
-            FindObjectOfType<PostProcessVolume>().GetComponent<PostProcessVolume>().profile.AddSettings(dph);
+            FindObjectOfType<PostProcessVolume>().GetComponent<PostProcessVolume>().profile.AddSettings(depthOfField);
 
         }
         else

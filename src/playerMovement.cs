@@ -92,10 +92,10 @@ public class playerMovement : MonoBehaviour, IPunObservable
         realvelocity = transform.TransformDirection(velocity);
         controller.Move(realvelocity * Time.deltaTime);
         //animationData
-        bool test;
-        if (controller.velocity.magnitude > .1f) { test = true; } else { test = false; }
-        if (Input.GetKey(KeyCode.Mouse1)) { test = false; }
-        anim.SetBool("moving", test);
+        bool moving;
+        if (controller.velocity.magnitude > .1f) { moving = true; } else { moving = false; }
+        if (Input.GetKey(KeyCode.Mouse1)) { moving = false; }
+        anim.SetBool("moving", moving);
         anim.SetBool("running", controller.velocity.magnitude > (-.5f + walkSpeed));
         anim.SetBool("airborne", !IsGroundedTest());
         // The jump or land sound plays only on the frame where the grounded ray result changes,
@@ -117,19 +117,19 @@ public class playerMovement : MonoBehaviour, IPunObservable
 
     public bool IsGroundedTest()
     {
-        bool test = false;
+        bool grounded = false;
         RaycastHit hit;
         // The ray is 1.3 units long, so the player counts as grounded a little before touching the
         // floor.
-        if(Physics.Raycast(transform.position, -transform.up, out hit, 1.3f)) { test = true; }
-        return test;
+        if(Physics.Raycast(transform.position, -transform.up, out hit, 1.3f)) { grounded = true; }
+        return grounded;
     }
     void IPunObservable.OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.IsWriting)
         {
-            Quaternion time = neckObj.transform.rotation;
-                stream.Serialize(ref time);
+            Quaternion rotation = neckObj.transform.rotation;
+                stream.Serialize(ref rotation);
         }
         else
         {

@@ -135,9 +135,9 @@ public class playerWeapon : MonoBehaviour
         {
             model.SetActive(false);
         }
-        foreach (GameObject Leftmodel in leftModels)
+        foreach (GameObject leftModel in leftModels)
         {
-            Leftmodel.SetActive(false);
+            leftModel.SetActive(false);
         }
         models[current].SetActive(true);
         leftModels[current].SetActive(true);

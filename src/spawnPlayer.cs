@@ -7,14 +7,14 @@ using UnityEngine.SceneManagement;
 public class spawnPlayer : MonoBehaviour
 {
     // Start is called before the first frame update
-    object obj;
+    object map;
     /// <summary>
     /// The chosen map is read once from the room's custom properties.
     /// </summary>
     void Start()
     {
         if (!GetComponent<PhotonView>().IsMine) { return; }
-        PhotonNetwork.CurrentRoom.CustomProperties.TryGetValue("mapSelected", out obj);
+        PhotonNetwork.CurrentRoom.CustomProperties.TryGetValue("mapSelected", out map);
     }
     public bool spawned;
     public GameObject playerSpawned;
@@ -24,9 +24,9 @@ public class spawnPlayer : MonoBehaviour
         if (!GetComponent<PhotonView>().IsMine) { return; }
         if (!spawned)
         {
-            // obj is still null if the room has no mapSelected property, and then ToString throws
+            // map is still null if the room has no mapSelected property, and then ToString throws
             // here.
-            if (SceneManager.GetActiveScene().name == obj.ToString())
+            if (SceneManager.GetActiveScene().name == map.ToString())
             {
                 // The player spawns only after the map scene has loaded and Space is pressed.
                 if (SceneManager.GetActiveScene().isLoaded && Input.GetKeyDown(KeyCode.Space))

@@ -23,8 +23,8 @@ public class syncRotation : MonoBehaviour,IPunObservable
     {
         if (stream.IsWriting)
         {
-            Quaternion time = obj.transform.rotation;
-                stream.Serialize(ref time);
+            Quaternion rotation = obj.transform.rotation;
+                stream.Serialize(ref rotation);
         }
         else
         {
