@@ -16,7 +16,7 @@ public class buildingManager : MonoBehaviour
         { Destroy(this.gameObject); }
         else
         {
-            GameObject currentBuilding = PhotonNetwork.InstantiateSceneObject(prefabName, transform.position, transform.rotation);
+            PhotonNetwork.InstantiateSceneObject(prefabName, transform.position, transform.rotation);
             Destroy(this.gameObject);
         }
     }

@@ -1,6 +1,5 @@
 using Photon.Pun;
 using Photon.Realtime;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class clothingManager : MonoBehaviour
@@ -37,15 +36,10 @@ public class clothingManager : MonoBehaviour
     void UpdateSelection(int h, int b, int p, int f)
     {
         clothingSelection updatingSelection = new clothingSelection();
-        List<int> ids = new List<int>();
-        ids.Add(h);
-        ids.Add(b);
-        ids.Add(p);
-        ids.Add(f);
-        updatingSelection.head = GetComponent<clothingDictionary>().dictionary[ids[0]];
-        updatingSelection.body = GetComponent<clothingDictionary>().dictionary[ids[1]];
-        updatingSelection.pants = GetComponent<clothingDictionary>().dictionary[ids[2]];
-        updatingSelection.feet = GetComponent<clothingDictionary>().dictionary[ids[3]];
+        updatingSelection.head = GetComponent<clothingDictionary>().dictionary[h];
+        updatingSelection.body = GetComponent<clothingDictionary>().dictionary[b];
+        updatingSelection.pants = GetComponent<clothingDictionary>().dictionary[p];
+        updatingSelection.feet = GetComponent<clothingDictionary>().dictionary[f];
 
         foreach (clothingPart cp in GetComponentsInChildren<clothingPart>())
         {

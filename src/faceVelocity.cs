@@ -30,8 +30,7 @@ public class faceVelocity : MonoBehaviour
         {
             return;
         }
-        Quaternion previousRotation;
-        previousRotation = new Quaternion();
+        Quaternion previousRotation = new Quaternion();
         previousRotation.eulerAngles = transform.rotation.eulerAngles;
         
         if (GetComponentInParent<CharacterController>() != null)

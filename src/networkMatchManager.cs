@@ -92,7 +92,6 @@ public class networkMatchManager : MonoBehaviourPunCallbacks
 
     public void Refresh()
     {
-        TypedLobby lobby = PhotonNetwork.CurrentLobby;
         PhotonNetwork.GetCustomRoomList(PhotonNetwork.CurrentLobby, string.Empty);
     }
 
@@ -102,9 +101,7 @@ public class networkMatchManager : MonoBehaviourPunCallbacks
 
         Instantiate(server);
 
-        ExitGames.Client.Photon.Hashtable roomProperties;
-  
-        roomProperties = new ExitGames.Client.Photon.Hashtable()
+        ExitGames.Client.Photon.Hashtable roomProperties = new ExitGames.Client.Photon.Hashtable()
         {
             {"mapSelected", "DevWorld" }
 

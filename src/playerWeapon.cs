@@ -177,6 +177,6 @@ public class playerWeapon : MonoBehaviour
     public void Reload()
     {
         reloading = false;
-        currentAmmo = (temps[currentWeapon]).equipable.clipSize;
+        currentAmmo = temps[currentWeapon].equipable.clipSize;
     }
 }
