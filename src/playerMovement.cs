@@ -11,8 +11,8 @@ public class playerMovement : MonoBehaviour, IPunObservable
     public GameObject neckObj;
     public Animator anim;
     public Animator headAnim;
-    public Vector3 velocity = new Vector3(0,0,0);
-    private Vector3 realvelocity = new Vector3(0, 0, 0);
+    public Vector3 velocity = Vector3.zero;
+    private Vector3 realvelocity = Vector3.zero;
     public float sprintTime;
     public float sprint;
     private float sprintCD;
