@@ -100,14 +100,6 @@ public class networkMatchManager : MonoBehaviourPunCallbacks
         base.OnCreatedRoom();
 
         Instantiate(server);
-
-        ExitGames.Client.Photon.Hashtable roomProperties = new ExitGames.Client.Photon.Hashtable()
-        {
-            {"mapSelected", "DevWorld" }
-
-        };
-       
-            PhotonNetwork.CurrentRoom.SetCustomProperties(roomProperties);
     }
 
     public override void OnRoomListUpdate(List<RoomInfo> roomList)
